@@ -12,7 +12,7 @@ public static class Scenes
 {
     // Each scene's script, on an object named after it, and the objects that it finds, as
     // "parent/name:Component,Component"; "AudioSource!" plays from the start, "-name" starts hidden.
-    private static readonly Dictionary<string, (Type script, string[] objects)> table = new Dictionary<string, (Type, string[])>
+    private static readonly Dictionary<string, (Type script, string[] objects)> table = new()
     {
         ["main_menu"] = (typeof(MainMenu), ["MainMenu:AudioSource!", "txt_subtitle:Text", "txt_btn_start:Text", "txt_btn_send_clue:Text", "txt_follow_us:Text"]),
         ["play_menu"] = (typeof(PlayMenu), []),
@@ -31,7 +31,7 @@ public static class Scenes
     };
 
     // The inspector's scene names.
-    private static readonly Dictionary<string, string> sceneNames = new Dictionary<string, string>
+    private static readonly Dictionary<string, string> sceneNames = new()
     {
         ["OptionsSceneName"] = "options", ["PlayMenuSceneName"] = "play_menu", ["SendCluesSceneName"] = "send_clues",
         ["ConnectionSceneName"] = "connection", ["MainMenuSceneName"] = "main_menu", ["ProfileSceneName"] = "profile",

@@ -13,10 +13,10 @@ public class MissionServer : IDisposable
 {
     private static readonly Dictionary<string, string> speeches = new Dictionary<string, string>
     {
-        ["en"] = "\n\nA national treasure has been stolen from the museum. The suspect will cross {0} places before reaching the hideout.",
-        ["es"] = "\n\nUn tesoro nacional ha sido robado del museo. El sospechoso cruzará {0} lugares antes de llegar a su guarida.",
-        ["pt"] = "\n\nUm tesouro nacional foi roubado do museu. O suspeito vai cruzar {0} lugares antes de chegar ao esconderijo.",
-        ["zh"] = "\n\n一件国宝从博物馆被盗。嫌疑人到达藏身处之前会经过{0}个地方。",
+        ["en"] = "\n\nA national treasure has been stolen. The suspect will cross {0} places to the hideout.",
+        ["es"] = "\n\nHan robado un tesoro nacional. El sospechoso cruzará {0} lugares hasta su guarida.",
+        ["pt"] = "\n\nRoubaram um tesouro nacional. O suspeito vai cruzar {0} lugares até o esconderijo.",
+        ["zh"] = "\n\n一件国宝被盗。嫌疑人会经过{0}个地方前往藏身处。",
     };
 
     private readonly HttpListener listener = new HttpListener();

@@ -13,9 +13,13 @@ using Xunit;
 public abstract class GameTest
 {
     protected readonly StringWriter output = new StringWriter();
+    private string scene;
 
     protected GameTest()
     {
+        SceneManager.builder = null;
+        SceneManager.LoadScene(string.Empty);
+        Engine.Frame();
         Console.SetOut(output);
         CultureInfo.CurrentUICulture = CultureInfo.InvariantCulture;
         PlayerPrefs.DeleteAll();
@@ -28,10 +32,17 @@ public abstract class GameTest
         Core.timeSpent = 0;
         AndroidJavaClass.statics.Clear();
         Language.SetLanguage("English");
-        SceneManager.builder = Scenes.Build;
+        SceneManager.builder = name =>
+        {
+            scene = name;
+            Scenes.Build(name);
+        };
     }
 
     protected string Log => output.ToString();
+
+    /// <summary>The scene loaded last.</summary>
+    protected string Scene => scene;
 
     /// <summary>Loads the scene and runs the frame in which its scripts start.</summary>
     protected static void Load(string scene)

@@ -35,7 +35,7 @@ namespace UnityEngine
 
     public class GameObject : Object
     {
-        internal readonly List<Component> components = new List<Component>();
+        internal readonly List<Component> components = new();
         internal bool inScene = true;
         private bool active = true;
 
@@ -105,7 +105,7 @@ namespace UnityEngine
 
     public class Transform : Component
     {
-        internal readonly List<Transform> children = new List<Transform>();
+        internal readonly List<Transform> children = new();
         public Transform parent { get; private set; }
 
         public void SetParent(Transform parent, bool worldPositionStays = true)
@@ -149,10 +149,10 @@ namespace UnityEngine
 
         public const double frameTime = 0.01;
         private static long frame;
-        internal static readonly List<GameObject> objects = new List<GameObject>();
-        internal static readonly List<GameObject> destroyed = new List<GameObject>();
-        internal static readonly List<Routine> routines = new List<Routine>();
-        internal static readonly List<(MonoBehaviour owner, string method, double at)> invokes = new List<(MonoBehaviour, string, double)>();
+        internal static readonly List<GameObject> objects = new();
+        internal static readonly List<GameObject> destroyed = new();
+        internal static readonly List<Routine> routines = new();
+        internal static readonly List<(MonoBehaviour owner, string method, double at)> invokes = new();
 
         public static double time => frame * frameTime;
         public static IReadOnlyList<GameObject> Objects => objects;

@@ -47,7 +47,7 @@ namespace UnityEngine
 
     public class WWWForm
     {
-        internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
+        internal readonly List<KeyValuePair<string, string>> fields = new();
         public void AddField(string fieldName, string value) => fields.Add(new KeyValuePair<string, string>(fieldName, value));
         public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString(CultureInfo.InvariantCulture));
     }
@@ -128,13 +128,7 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) => down == key;
     }
 
-    public enum SystemLanguage
-    {
-        Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian,
-        Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean,
-        Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian,
-        Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
-    }
+    public enum SystemLanguage { Chinese, English, Portuguese, Spanish, Unknown }
 
     public static class Application
     {
@@ -174,7 +168,7 @@ namespace UnityEngine
     public class AndroidJavaClass
     {
         /// <summary>The static fields, "class.field", that the host or a test fills.</summary>
-        public static readonly Dictionary<string, object> statics = new Dictionary<string, object>();
+        public static readonly Dictionary<string, object> statics = new();
         private readonly string className;
 
         public AndroidJavaClass(string className) => this.className = className;
