@@ -18,8 +18,6 @@ public class CaseTests : GameTest, IDisposable
 
     public void Dispose() => missionServer.Dispose();
 
-    private static bool Active(string name) => Find(name) != null;
-
     [Fact]
     public void NewAgentIsAskedForANameThatIsSavedTrimmed()
     {

@@ -12,8 +12,6 @@ public class EndGameTests : GameTest
         Load("end_game");
     }
 
-    private static bool Active(string name) => Find(name) != null;
-
     [Theory]
     [InlineData(Status.winner, "ending-win", 1, "Congratulations agent Ann! The suspect is behind bars.\n\nYou are promoted to detective.\n\nA new case")]
     [InlineData(Status.time_out, "ending-no-time", 0, "Bad news agent Ann. The suspect got away.\n\nHeadquarters gives")]

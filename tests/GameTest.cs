@@ -59,5 +59,6 @@ public abstract class GameTest
     }
 
     protected static GameObject Find(string name) => GameObject.Find(name);
+    protected static bool Active(string name) => Find(name) != null;
     protected static string Text(string name) => Find(name).GetComponent<Text>().text;
 }
