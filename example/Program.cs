@@ -41,12 +41,14 @@ while (!quit && (line = Console.ReadLine()) != null)
             Input.Press(Enum.Parse<KeyCode>(rest, true));
             break;
         case "type":
+        case "cancel":
             if (TouchScreenKeyboard.open == null)
                 Console.WriteLine("   no keyboard is open");
             else
             {
-                TouchScreenKeyboard.open.text = rest;
-                TouchScreenKeyboard.open.status = TouchScreenKeyboard.Status.Done;
+                if (words[0] == "type")
+                    TouchScreenKeyboard.open.text = rest;
+                TouchScreenKeyboard.open.status = words[0] == "type" ? TouchScreenKeyboard.Status.Done : TouchScreenKeyboard.Status.Canceled;
                 TouchScreenKeyboard.open = null;
             }
             break;

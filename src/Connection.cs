@@ -188,7 +188,7 @@ public class Connection : MonoBehaviour {
 	private void Update () {
 		if (agent_name != null) {
 
-			if (agent_name.status == TouchScreenKeyboard.Status.Done) {
+			if (agent_name.status != TouchScreenKeyboard.Status.Visible) {
 
 				// A blank entry is saved as the secret name.
 				if (agent_name.text == string.Empty)

@@ -39,6 +39,13 @@ public class CaseTests : GameTest, IDisposable
         TouchScreenKeyboard.open.status = TouchScreenKeyboard.Status.Done;
         Engine.Frame();
         Assert.Equal("Agent X", SaveDataEngine.GetAgentName());
+
+        SaveDataEngine.SetAgentName(string.Empty);
+        Load("connection");
+        Engine.Run(3);
+        TouchScreenKeyboard.open.status = TouchScreenKeyboard.Status.Canceled;
+        Engine.Frame();
+        Assert.Equal("Anonymous", SaveDataEngine.GetAgentName());
     }
 
     [Fact]

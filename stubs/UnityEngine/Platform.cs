@@ -104,10 +104,10 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>The host completes the open keyboard: it sets the text and the status Done.</summary>
+    /// <summary>The host completes the open keyboard (text, status Done) or dismisses it (Canceled).</summary>
     public class TouchScreenKeyboard
     {
-        public enum Status { Visible, Done }
+        public enum Status { Visible, Done, Canceled, LostFocus }
 
         public static TouchScreenKeyboard open;
         public string text;
