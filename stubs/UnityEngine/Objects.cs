@@ -155,6 +155,8 @@ namespace UnityEngine
         internal static readonly List<(MonoBehaviour owner, string method, double at)> invokes = new();
 
         public static double time => frame * frameTime;
+        // Timers due within half a frame fire now, so sums of frameTime don't delay them a frame.
+        private static double due => time + frameTime / 2;
         public static IReadOnlyList<GameObject> Objects => objects;
 
         /// <summary>Runs frames for that many seconds of game time.</summary>
@@ -175,13 +177,13 @@ namespace UnityEngine
             }
             foreach (MonoBehaviour b in behaviours.Where(b => b.started && Live(b)))
                 Call(b, "Update");
-            foreach (var invoke in invokes.Where(i => i.at <= time).ToList())
+            foreach (var invoke in invokes.Where(i => i.at <= due).ToList())
             {
                 invokes.Remove(invoke);
                 if (invoke.owner.gameObject.inScene)
                     Call(invoke.owner, invoke.method);
             }
-            foreach (Routine r in routines.Where(r => r.frame < frame && r.at <= time).ToList())
+            foreach (Routine r in routines.Where(r => r.frame < frame && r.at <= due).ToList())
             {
                 routines.Remove(r);
                 if (r.owner.gameObject.inScene)
