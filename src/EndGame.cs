@@ -30,11 +30,11 @@ public class EndGame : MonoBehaviour
 				
 	private void Start()
 	{
-		AndroidJavaClass job = new AndroidJavaClass("android.os.Build$VERSION");
-		int num = job.GetStatic<int>("SDK_INT");
+		AndroidJavaClass buildVersion = new AndroidJavaClass("android.os.Build$VERSION");
+		int sdkInt = buildVersion.GetStatic<int>("SDK_INT");
 
 		// The share button is hidden when the Android API level (SDK_INT) is above 25.
-		if (num > 25)
+		if (sdkInt > 25)
 			ShareButton.SetActive(false);
 
 		// The "Sounds" object must hold at least two AudioSources: index 0 plays on a loss, index
