@@ -2,9 +2,6 @@ using UnityEngine;
 
 public class AnimationStop : MonoBehaviour {
 
-	public AnimationStop () {
-	}
-
 	private void Start () {
 
 	}
