@@ -43,10 +43,8 @@ public class Profile : MonoBehaviour
 		// Zero cases leaves the average at 0 and avoids dividing by zero.
 		if (total_cases > 0)
 		{
-			// This is integer division, done before the value reaches decimal, so the average is
-			// truncated: 10 hours over 3 cases gives 3.
-			decimal totalHoursByCase = total_time / total_cases;
-			hoursByCase = System.Convert.ToInt32(totalHoursByCase);
+			// Integer division, so the average is truncated: 10 hours over 3 cases gives 3.
+			hoursByCase = total_time / total_cases;
 		}
 
 		txtName.text = SaveDataEngine.GetAgentName();
