@@ -18,7 +18,7 @@ public class PlayMenu : MonoBehaviour
     {
         SubtitleText.text = Language.GetString("menu_subtitle").ToUpper();
         StartButtonText.text = Language.GetString("new_mission").ToUpper();
-        ProfileButtonText.GetComponent<Text>().text = Language.GetString("report_title").ToUpper();
+        ProfileButtonText.text = Language.GetString("report_title").ToUpper();
         LeaderboardButtonText.text = Language.GetString("leaderboard").ToUpper();
     }
 
