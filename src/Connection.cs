@@ -139,8 +139,7 @@ public class Connection : MonoBehaviour {
 			GameObject.Find("Canvas").GetComponent<AudioSource>().Stop();
 		}
 
-		string story = textToWrite;
-		foreach (char letter in story.ToCharArray()) {
+		foreach (char letter in textToWrite.ToCharArray()) {
 
 			txt_object.text += letter;
 			float secondsToWait;
